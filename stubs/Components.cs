@@ -86,11 +86,9 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public string stateName { get; private set; }
-
+        // Nothing is animated: the state that is played is not drawn.
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            this.stateName = stateName;
         }
 
         public void SetBool(string name, bool value)
