@@ -34,6 +34,14 @@ public class MgrAudio : MonoBehaviour
         }
     }
 
+    public void StopAll()
+    {
+        foreach (AudioSource source in m_Sources.Values)
+        {
+            source.Stop();
+        }
+    }
+
     public void MultPlay(string name, float volume, float pitch)
     {
         if (m_MultSource == null)

@@ -10,8 +10,9 @@ public enum LoadType
 }
 
 /// <summary>
-/// Opens scenes. The load starts once the delay has passed; the load types differ only in the
-/// screen's fade, which this build does not draw.
+/// Opens scenes. The load starts once the delay has passed, and the sounds that are playing stop
+/// as the next scene opens; the load types differ only in the screen's fade, which this build does
+/// not draw.
 /// </summary>
 public class MgrLevel : MonoBehaviour
 {
@@ -23,6 +24,7 @@ public class MgrLevel : MonoBehaviour
     IEnumerator LoadAfter(string sceneName, float delay)
     {
         yield return new WaitForSeconds(delay);
+        App.MgrAudio.StopAll();
         SceneManager.LoadScene(sceneName);
     }
 }

@@ -13,9 +13,7 @@ public class SelectTrain : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         int musicNumber = Random.Range(1, 4);
-        // The loop number is always 1; musicNumber, drawn from 1 to 3 because the upper bound is
-        // excluded, is not used.
-        App.MgrAudio.Play("sohappy_loop" + 1, true, 1f, 1f);
+        App.MgrAudio.Play("sohappy_loop" + musicNumber, true, 1f, 1f);
 		UIEventListener.Get(blueTrain).onClick += (GameObject go) => {
 			App.MgrTool.TweenShake (blueTrain ,0);
 			App.MgrAudio.Play("cartoon-click-button", false, 1f, 1f);

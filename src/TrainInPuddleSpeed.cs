@@ -40,9 +40,9 @@ public class TrainInPuddleSpeed : MonoBehaviour
     {
         if (col.tag == "Soil")
         {
-            // Both exit and entry set the limits to 4, so leaving the mud leaves the caps at 4.
+            // Leaving the mud gives the train its own caps back.
             _trainMove.backMaxSpeed = 4;
-            _trainMove.frontMaxSpeed = 4;
+            _trainMove.frontMaxSpeed = 8;
         }
     }
 }

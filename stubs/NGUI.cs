@@ -5,27 +5,33 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// NGUI's camera: the host's pointer. An event reaches an object only while it is active and its
-/// collider is enabled.
+/// NGUI's camera: the host's pointer. An event reaches an object only while it is active; a press,
+/// a click and a drag-over find it under the pointer, so they also need its collider enabled, while
+/// the release and the drag-out go to the object that the pointer already holds.
 /// </summary>
 public static class UICamera
 {
     /// <summary>A tap: press, release, then click.</summary>
     public static void Tap(GameObject go)
     {
+        if (!Hit(go))
+            return;
         Press(go, true);
         Press(go, false);
-        Send(go, "OnClick", null);
+        if (Hit(go))
+            Send(go, "OnClick", null);
     }
 
     public static void Press(GameObject go, bool isDown)
     {
-        Send(go, "OnPress", isDown);
+        if (!isDown || Hit(go))
+            Send(go, "OnPress", isDown);
     }
 
     public static void DragOver(GameObject go)
     {
-        Send(go, "OnDragOver", null);
+        if (Hit(go))
+            Send(go, "OnDragOver", null);
     }
 
     public static void DragOut(GameObject go)
@@ -38,10 +44,15 @@ public static class UICamera
         Send(go, "OnDrag", delta);
     }
 
-    static void Send(GameObject go, string message, object value)
+    static bool Hit(GameObject go)
     {
         Collider2D collider = go.GetComponent<Collider2D>();
-        if (go.activeInHierarchy && collider != null && collider.enabled)
+        return collider != null && collider.enabled;
+    }
+
+    static void Send(GameObject go, string message, object value)
+    {
+        if (go.activeInHierarchy)
             go.SendMessage(message, value);
     }
 }

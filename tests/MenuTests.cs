@@ -119,8 +119,10 @@ public class MenuTests : World
         Assert.Equal("bluetrain", PlayerPrefs.GetString("TrainName", null));
         Run(1.9f);
         Assert.Empty(scenes);
+        Assert.Contains(App.MgrAudio.gameObject.GetComponents<AudioSource>(), s => s.isPlaying && s.loop);
         Run(0.2f);
         Assert.Equal(new[] { "selectmap" }, scenes);
+        Assert.DoesNotContain(App.MgrAudio.gameObject.GetComponents<AudioSource>(), s => s.isPlaying);
     }
 
     [Fact]

@@ -178,6 +178,8 @@ public class RoadsideTests : World
         Assert.Equal(4f, level.train.backMaxSpeed);
         Run(0.1f);
         Assert.InRange(level.head.velocity.x, 3f, 4f);
+        Physics2D.Contact(mud.soil, level.player, false);
+        Assert.Equal(8f, level.train.frontMaxSpeed);
 
         level.head.gameObject.SendMessage("BodyFilthShow");
         Run(0.1f);

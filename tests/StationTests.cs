@@ -68,6 +68,7 @@ public class StationTests : World
         Assert.Equal(level.ring.defaultPosY, level.ring.transform.localPosition.y);
 
         level.PullRing();
+        Assert.NotNull(Sound("train-steam"));
         Run(3.9f);
         Assert.True(level.train.stopMove);
         Run(0.2f);
