@@ -225,7 +225,7 @@ public class FoodStation : MonoBehaviour {
         GameObject objBefore = GameObject.Find("FristFood_" + foodNum_1);
         if (objBefore != null)
         {
-            StartCoroutine(objBefore.GetComponent<DestoryFood>().DestoryFoods());
+            objBefore.GetComponent<DestoryFood>().StartCoroutine("DestoryFoods");
         }
 
         // EulerAngles takes radians, so the tilt is 0.5 to 1.6 rad, because the upper bound of the
@@ -272,7 +272,7 @@ public class FoodStation : MonoBehaviour {
         GameObject objBefore = GameObject.Find("SecondFood_" + foodNum_2);
         if (objBefore != null)
         {
-            StartCoroutine(objBefore.GetComponent<DestoryFood>().DestoryFoods());
+            objBefore.GetComponent<DestoryFood>().StartCoroutine("DestoryFoods");
         }
 
         GameObject obj = Instantiate(Food_2, foodSpawn_2.transform.position, Quaternion.EulerAngles(0f, 0f, Random.Range(5, 17) * 0.1f));

@@ -44,9 +44,7 @@ public class SmallMonsterManage : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// This is not the identity quaternion (that would be 0,0,0,1), so each frame this sets a
-		// degenerate rotation rather than a normal one.
-		gameObject.transform.localRotation = new Quaternion (0, 0, 0, 0);
+		gameObject.transform.localRotation = Quaternion.identity;
 
 		// 怪物在站台上的判断条件
 		if (_mosterPosition == MonsterPosition.OnStation) {
